@@ -1,0 +1,34 @@
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.Security;
+using System.Security.Principal;
+namespace Bellarix.Silverlight.PhotoBrowser.Server
+{
+	public class WebCommon
+	{
+		public static SqlConnection CreateConnection()
+		{
+			string connectionString = string.Format(
+				"Data Source=.\\SQLEXPRESS;AttachDbFilename={0};Integrated Security=True;User Instance=True",
+				HttpContext.Current.Server.MapPath("~/App_Data/Database.mdf"));
+			SqlConnection connection = new SqlConnection();
+			connection.ConnectionString = connectionString;
+			connection.Open();
+			return connection;
+		}
+
+		public static void AuthenticateRequest(object sender, System.EventArgs e) 
+		{ 
+			HttpApplication application = sender as HttpApplication;
+			if (application != null)
+			{
+				HttpCookie authenticationCookie = application.Request.Cookies[FormsAuthentication.FormsCookieName];
+				if (authenticationCookie != null && !string.IsNullOrEmpty(authenticationCookie.Value))
+				{
+					FormsAuthenticationTicket formsAuthenticationTicket = FormsAuthentication.Decrypt(authenticationCookie.Value);
+					application.Context.User = new GenericPrincipal(new GenericIdentity(formsAuthenticationTicket.Name, "Custom"), new string[0]);
+				}
+			}
+		}
+	}
+}
