@@ -11,7 +11,6 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
     {
         protected void Application_Start( object sender, EventArgs e )
         {
-            this.AuthenticateRequest += new EventHandler( WebCommon.AuthenticateRequest );
         }
 
         protected void Session_Start( object sender, EventArgs e )
@@ -24,6 +23,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
 
         protected void Application_AuthenticateRequest( object sender, EventArgs e )
         {
+            WebCommon.AuthenticateRequest( sender, e );
         }
 
         protected void Application_Error( object sender, EventArgs e )

@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;
@@ -9,7 +10,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
 		public static SqlConnection CreateConnection()
 		{
 			string connectionString = string.Format(
-				"Data Source=.\\SQLEXPRESS;AttachDbFilename={0};Integrated Security=True;User Instance=True",
+				ConfigurationManager.ConnectionStrings["PhotoBrowserDatabase"].ConnectionString,
 				HttpContext.Current.Server.MapPath("~/App_Data/Database.mdf"));
 			SqlConnection connection = new SqlConnection();
 			connection.ConnectionString = connectionString;

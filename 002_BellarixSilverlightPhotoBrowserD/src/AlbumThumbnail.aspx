@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="AlbumThumbnail.aspx.cs" Inherits="Bellarix.Silverlight.PhotoBrowser.DemoSite.AlbumThumbnail" %>

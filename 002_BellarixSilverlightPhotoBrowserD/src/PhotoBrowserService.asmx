@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="PhotoBrowserService.asmx.cs" Class="Bellarix.Silverlight.PhotoBrowser.DemoSite.PhotoBrowserService" %>
