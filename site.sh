@@ -29,7 +29,9 @@ esac
 
 stop
 mkdir -p "$run"
-dotnet build "$top/PhotoBrowser.slnx" -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log"; exit 1; }
+for project in "$site" "$top/stubs/sqlserver"; do
+    dotnet build "$project" -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log"; exit 1; }
+done
 
 dotnet "$top/stubs/sqlserver/bin/Debug/net10.0/SqlServerStandIn.dll" "$SQL_PORT" >"$run/sqlserver.log" 2>&1 &
 echo $! >"$run/sqlserver.pid"

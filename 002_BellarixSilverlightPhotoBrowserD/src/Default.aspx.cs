@@ -96,6 +96,9 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
 
         protected void createAlbumButton_Click( object sender, EventArgs e )
         {
+            if ( !this.IsValid )
+                return;
+
             Guid newAlbumID = Guid.NewGuid();
 
             SqlConnection connection = WebCommon.CreateConnection();
