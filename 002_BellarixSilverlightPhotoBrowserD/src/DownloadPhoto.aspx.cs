@@ -71,7 +71,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
                     }
                 }
             }
-            catch
+            catch ( Exception ex ) when ( !( ex is System.Threading.ThreadAbortException ) )
             {}
 
             Response.StatusCode = 404;
