@@ -18,7 +18,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
     {
         public static readonly DependencyProperty ItemsPanelPaddingProperty =
             DependencyProperty.Register("ItemsPanelPadding",
-            typeof(double), typeof(ScrollingItemsControl), new PropertyMetadata(0.0d));
+            typeof(double), typeof(ScrollingItemsControl), new PropertyMetadata(0.0d, OnItemsPanelPaddingChanged));
 
         public static readonly DependencyProperty ClipToBoundsProperty =
             DependencyProperty.Register("ClipToBounds", typeof(bool), typeof(ScrollingItemsControl),
