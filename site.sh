@@ -29,7 +29,7 @@ esac
 
 stop
 mkdir -p "$run"
-for project in "$site" "$top/stubs/sqlserver"; do
+for project in "$top/001_BellarixSilverlightPhotoBrowser/src" "$site" "$top/stubs/sqlserver" "$top/stubs/SilverlightHost"; do
     dotnet build "$project" -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log"; exit 1; }
 done
 

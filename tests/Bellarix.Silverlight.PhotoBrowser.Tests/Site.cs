@@ -66,6 +66,14 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
             http = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(SiteFixture.Url) };
         }
 
+        /// <summary>
+        /// The cookies the site gave this user, as a browser keeps them for its plug-in's requests.
+        /// </summary>
+        public CookieContainer Cookies
+        {
+            get { return cookies; }
+        }
+
         public HttpResponseMessage Get(string path)
         {
             return http.GetAsync(path).Result;
