@@ -226,10 +226,11 @@ namespace Bellarix.Silverlight.PhotoBrowser
                 double progress = (double)this.bytesSent / this.uploadStream.Length * 100;
                 this.ProgressBar.Value = Math.Min(100d, Math.Max(0d, progress));
 
-                // Completion is reached only when bytesSent equals the stream length exactly. An
-                // abort request is honoured only between chunks, by releasing the server slot
-                // instead of sending the next chunk.
-                if (this.bytesSent == this.uploadStream.Length)
+                // Completion is reached when bytesSent equals the stream length and the chunk was
+                // the last one (shorter than a whole chunk, possibly empty). An abort request is
+                // honoured only between chunks, by releasing the server slot instead of sending
+                // the next chunk.
+                if (this.bytesSent == this.uploadStream.Length && count < chunkSize)
                     this.State = UploadPanelState.Completed;
                 else if (!this.aborting)
                     this.SendNextChunk();

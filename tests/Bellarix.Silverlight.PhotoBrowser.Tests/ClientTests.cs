@@ -91,8 +91,13 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
         /// </summary>
         private static UploadPanel StartUpload(List<State> states)
         {
+            return StartUpload(states, png);
+        }
+
+        private static UploadPanel StartUpload(List<State> states, byte[] content)
+        {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
-            File.WriteAllBytes(file, png);
+            File.WriteAllBytes(file, content);
             var panel = new UploadPanel();
             new Application().RootVisual = panel;
             panel.StateChanged += (sender, e) => states.Add(e.CurrentState);
@@ -155,6 +160,25 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
             XElement photo = Assert.Single(Thumbnails(editor, album));
             Assert.Equal(fileName, (string)photo.Element(ns + "Title"));
             Assert.Equal(png, Convert.FromBase64String((string)editor.Soap("GetImage", "id", (string)photo.Element(ns + "ID"))));
+        }
+
+        [Fact]
+        public void AFileOfWholeChunksIsStoredByAnEmptyLastChunk()
+        {
+            SiteClient editor = Editor("Client whole chunks", out string album);
+            Page(album, editor.Cookies);
+            byte[] whole = png.Concat(new byte[4 * 32768 - png.Length]).ToArray();
+            var states = new List<State>();
+
+            UiThread.Run(() =>
+            {
+                UploadPanel panel = StartUpload(states, whole);
+                UiThread.Until(() => panel.State != State.Uploading);
+            });
+
+            Assert.Equal(State.Completed, states.Last());
+            XElement photo = Assert.Single(Thumbnails(editor, album));
+            Assert.Equal(whole, Convert.FromBase64String((string)editor.Soap("GetImage", "id", (string)photo.Element(ns + "ID"))));
         }
 
         [Fact]
