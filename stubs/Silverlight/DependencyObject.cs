@@ -92,8 +92,6 @@ namespace System.Windows
 
         public void SetValue(DependencyProperty dp, object value) { Change(dp, e => e.Local = value); }
 
-        public void ClearValue(DependencyProperty dp) { Change(dp, e => e.Local = DependencyProperty.UnsetValue); }
-
         internal void SetAnimatedValue(DependencyProperty dp, object value, object owner)
         {
             Change(dp, e => { e.Animated = value; e.AnimationOwner = owner; });

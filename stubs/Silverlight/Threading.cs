@@ -89,9 +89,6 @@ namespace System.Windows.Threading
             lock (queue) { shutdown = true; Monitor.PulseAll(queue); }
         }
 
-        // True while storyboards that can still complete are running (Forever ones are left out).
-        public bool IsAnimating => storyboards.Exists(s => !double.IsInfinity(s.TotalMs));
-
         internal void Animate(Storyboard s)
         {
             if (!storyboards.Contains(s)) storyboards.Add(s);
