@@ -15,18 +15,18 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 	{
 		private MemoryStream data = new MemoryStream();
 
+		private string fileName;
+
 		private SampleImageSlot(string albumID, string fileName)
 		{
 			ID = Guid.NewGuid();
 			AlbumID = albumID;
-			FileName = fileName;
+			this.fileName = fileName;
 		}
 
 		public Guid ID { get; private set; }
 
 		public string AlbumID { get; private set; }
-
-		public string FileName { get; private set; }
 
 		public string Title { get; set; }
 
@@ -80,8 +80,8 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 
 			if (lastChunk)
 			{
-				Abort();
 				StorePhoto(data.ToArray());
+				Abort();
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			command.Parameters.Add("@PhotoAlbumID", SqlDbType.UniqueIdentifier).Value = new Guid(AlbumID);
 			command.Parameters.Add("@Title", SqlDbType.NVarChar, 400).Value = Title ?? string.Empty;
 			command.Parameters.Add("@Description", SqlDbType.NVarChar).Value = Description ?? string.Empty;
-			command.Parameters.Add("@FileName", SqlDbType.NVarChar, 400).Value = FileName;
+			command.Parameters.Add("@FileName", SqlDbType.NVarChar, 400).Value = fileName;
 			command.Parameters.Add("@ContentType", SqlDbType.VarChar, 255).Value = contentType;
 			command.Parameters.Add("@LargeImage", SqlDbType.Image, imageData.Length).Value = imageData;
 			command.Parameters.Add("@Thumbnail", SqlDbType.Image, thumbnail.Length).Value = thumbnail;
