@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Interop;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using System.Xml.Linq;
@@ -260,6 +261,49 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
 
             Assert.Equal(expected, loaded);
             Assert.Equal(new[] { "ThumbnailAppear", "ThumbnailAppear" }, appeared);
+        }
+        /// <summary>
+        /// MainPage as App starts it, for a user with the given cookies: once the tiles show their
+        /// images, the last tile's "set as default" is clicked, then the UI runs until done.
+        /// Answers whether that button was enabled, and its opacity.
+        /// </summary>
+        private static Tuple<bool, double> SetLastTileAsDefault(string album, CookieContainer cookies, Func<bool> done)
+        {
+            Page(album, cookies);
+            Tuple<bool, double> shown = null;
+            UiThread.Run(() =>
+            {
+                var page = (MainPage)PluginHost.Start(typeof(App), null).RootVisual;
+                var strip = (ScrollingItemsControl)page.FindName("ThumbnailsControl");
+                UiThread.Until(() => strip.Items.Count == 2 && strip.Items.Cast<ThumbnailDisplay>()
+                    .All(tile => ((VisualStateGroup)tile.FindName("ThumbnailStates")).CurrentState?.Name == "ThumbnailAppear"));
+                var button = (Button)((ThumbnailDisplay)strip.Items[1]).FindName("SetDefaultImageButton");
+                shown = Tuple.Create(button.IsEnabled, button.Opacity);
+                PluginHost.Click(button);
+                UiThread.Until(done);
+            });
+            return shown;
+        }
+
+        [Fact]
+        public void SetAsDefaultOnATileIsOfferedInEditModeOnly()
+        {
+            SiteClient editor = Editor("Client default", out string album);
+            WebServiceTests.Upload(editor, album, "first.jpg", WebServiceTests.MakeImage(160, 60, ImageFormat.Jpeg), "First", "");
+            WebServiceTests.Upload(editor, album, "second.jpg", WebServiceTests.MakeImage(60, 160, ImageFormat.Jpeg), "Second", "");
+            Func<string> albumThumbnail = () => (string)editor.Soap("GetAlbumThumbnail", "id", album);
+            string first = albumThumbnail();
+            int boxes = VisualTreeHelper.GetOpenPopups().Count();
+            DateTime settled = DateTime.MinValue;
+
+            var visitors = SetLastTileAsDefault(album, new SiteClient().Cookies, () =>
+                (settled = settled == DateTime.MinValue ? DateTime.Now.AddSeconds(1) : settled) < DateTime.Now);
+            Assert.Equal(Tuple.Create(false, 0d), visitors);
+            Assert.Equal(first, albumThumbnail());
+
+            var editors = SetLastTileAsDefault(album, editor.Cookies, () => albumThumbnail() != first);
+            Assert.Equal(Tuple.Create(true, 1d), editors);
+            Assert.Equal(boxes, VisualTreeHelper.GetOpenPopups().Count());
         }
     }
 
