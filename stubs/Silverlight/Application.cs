@@ -1,6 +1,5 @@
 // Stand-in for the Silverlight runtime's types: Application (System.Windows) and, in PluginHost
 // (System.Windows.Interop), what the browser plug-in does for it: starting the app and delivering input.
-using System.Collections.Generic;
 using System.Windows.Input;
 
 namespace System.Windows
@@ -9,16 +8,7 @@ namespace System.Windows
     {
         UIElement rootVisual;
 
-        public Application()
-        {
-            Current = this;
-            Resources = new ResourceDictionary();
-        }
-
-        public static Application Current { get; private set; }
-        public ResourceDictionary Resources { get; set; }
         public event StartupEventHandler Startup;
-        public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
 
         // Set once; the tree under it is live (templates applied, Loaded raised).
         public UIElement RootVisual
@@ -35,23 +25,10 @@ namespace System.Windows
         // Builds the tree of the XAML embedded in an assembly ("/Assembly;component/File.xaml") into component.
         public static void LoadComponent(object component, Uri resourceLocator) { Markup.Xaml.LoadComponent(component, resourceLocator); }
 
-        internal bool RaiseUnhandledException(Exception ex)
+        internal void RaiseStartup()
         {
-            var e = new ApplicationUnhandledExceptionEventArgs { ExceptionObject = ex };
-            UnhandledException?.Invoke(this, e);
-            return e.Handled;
+            Startup?.Invoke(this, new StartupEventArgs());
         }
-
-        internal void RaiseStartup(IDictionary<string, string> initParams)
-        {
-            Startup?.Invoke(this, new StartupEventArgs(initParams ?? new Dictionary<string, string>()));
-        }
-    }
-
-    public sealed class ApplicationUnhandledExceptionEventArgs : EventArgs
-    {
-        public Exception ExceptionObject { get; internal set; }
-        public bool Handled { get; set; }
     }
 }
 
@@ -61,10 +38,10 @@ namespace System.Windows.Interop
     public static class PluginHost
     {
         // Creates the XAP's entry point (an Application type) and raises its Startup.
-        public static Application Start(Type entryPoint, IDictionary<string, string> initParams)
+        public static Application Start(Type entryPoint)
         {
             var app = (Application)Activator.CreateInstance(entryPoint);
-            app.RaiseStartup(initParams);
+            app.RaiseStartup();
             return app;
         }
 
@@ -75,8 +52,6 @@ namespace System.Windows.Interop
             e.Position = position;
             target.RaiseInput(eventName, e);
         }
-
-        public static void KeyDown(UIElement target, Key key) { target.RaiseInput("KeyDown", new KeyEventArgs { Key = key }); }
 
         // A click: the left button released over the button.
         public static void Click(UIElement button) { Mouse(button, "MouseLeftButtonUp", new Point()); }

@@ -65,7 +65,6 @@ namespace System.Windows.Controls
         protected virtual void OnMouseEnter(MouseEventArgs e) { }
         protected virtual void OnMouseLeave(MouseEventArgs e) { }
         protected virtual void OnMouseLeftButtonUp(MouseButtonEventArgs e) { }
-        protected virtual void OnKeyDown(KeyEventArgs e) { }
     }
 
     [Markup.ContentProperty("Content")]
@@ -143,7 +142,6 @@ namespace System.Windows.Controls
 
         public Grid() { ColumnDefinitions = new List<ColumnDefinition>(); }
         public List<ColumnDefinition> ColumnDefinitions { get; private set; }
-        public static int GetColumn(FrameworkElement element) { return (int)element.GetValue(ColumnProperty); }
         public static void SetColumn(FrameworkElement element, int value) { element.SetValue(ColumnProperty, value); }
     }
 
@@ -227,19 +225,6 @@ namespace System.Windows.Controls
             base.InsertItem(index, item);
             owner.ItemsChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index));
         }
-
-        protected override void RemoveItem(int index)
-        {
-            object item = this[index];
-            base.RemoveItem(index);
-            owner.ItemsChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, item, index));
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            owner.ItemsChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-        }
     }
 
     // Containers are made once the template's ItemsPresenter has its panel: each is added to the panel,
@@ -288,12 +273,7 @@ namespace System.Windows.Controls
 
         internal void ItemsChanged(NotifyCollectionChangedEventArgs e)
         {
-            if (host != null)
-            {
-                if (e.Action == NotifyCollectionChangedAction.Add) Generate(e.NewStartingIndex);
-                else if (e.Action == NotifyCollectionChangedAction.Remove) host.Children.RemoveAt(e.OldStartingIndex);
-                else host.Children.Clear();
-            }
+            if (host != null) Generate(e.NewStartingIndex);
             OnItemsChanged(e);
         }
     }
@@ -370,8 +350,5 @@ namespace System.Windows.Shapes
 
     public sealed class Rectangle : Shape { }
 
-    public sealed class Path : Shape
-    {
-        public Geometry Data { get; set; }
-    }
+    public sealed class Path : Shape { }
 }

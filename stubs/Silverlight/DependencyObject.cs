@@ -83,13 +83,6 @@ namespace System.Windows
             return dp.DefaultValue;
         }
 
-        public object ReadLocalValue(DependencyProperty dp)
-        {
-            Check();
-            Entry e;
-            return values.TryGetValue(dp, out e) ? e.Local : DependencyProperty.UnsetValue;
-        }
-
         public void SetValue(DependencyProperty dp, object value) { Change(dp, e => e.Local = value); }
 
         internal void SetAnimatedValue(DependencyProperty dp, object value, object owner)

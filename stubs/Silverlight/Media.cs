@@ -7,23 +7,10 @@ using System.Windows.Controls.Primitives;
 
 namespace System.Windows.Media
 {
-    public struct Color
-    {
-        public byte A { get; set; }
-        public byte R { get; set; }
-        public byte G { get; set; }
-        public byte B { get; set; }
-        public static Color FromArgb(byte a, byte r, byte g, byte b) { return new Color { A = a, R = r, G = g, B = b }; }
-    }
-
     public abstract class Brush : DependencyObject { }
 
-    public sealed class SolidColorBrush : Brush
-    {
-        public SolidColorBrush() { }
-        public SolidColorBrush(Color color) { Color = color; }
-        public Color Color { get; set; }
-    }
+    // Nothing is drawn, so its colour is not kept.
+    public sealed class SolidColorBrush : Brush { }
 
     public abstract class Transform : DependencyObject { }
 
@@ -37,7 +24,6 @@ namespace System.Windows.Media
     public sealed class TranslateTransform : Transform
     {
         public double X { get; set; }
-        public double Y { get; set; }
     }
 
     public abstract class Geometry : DependencyObject { }

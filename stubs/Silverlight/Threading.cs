@@ -1,7 +1,7 @@
 // Stand-in for the Silverlight runtime's types: the UI thread's Dispatcher (System.Windows.Threading).
 // Each thread gets its own on first use; it installs a SynchronizationContext on that thread, so that
 // WCF's *Async completions (and any Post) come back to that thread's queue, as in Silverlight.
-// The host runs the queue: Run() until InvokeShutdown(), or RunPending() for what is queued now.
+// The host runs the queue: Run() for good, or RunPending() for what is queued now.
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
@@ -17,7 +17,6 @@ namespace System.Windows.Threading
         readonly Queue<Action> queue = new Queue<Action>();
         readonly List<Storyboard> storyboards = new List<Storyboard>();
         readonly Thread thread;
-        bool shutdown;
         Timer ticker;
         int tickQueued;
 
@@ -35,27 +34,22 @@ namespace System.Windows.Threading
 
         public void BeginInvoke(Action a) { Post(a); }
 
-        public void BeginInvoke(Delegate d, params object[] args) { Post(() => d.DynamicInvoke(args)); }
-
         internal void Post(Action a)
         {
             lock (queue) { queue.Enqueue(a); Monitor.PulseAll(queue); }
         }
 
-        // An exception from the work goes to Application.UnhandledException; if no handler marks it handled,
-        // it is written to stderr (the plug-in reports it to the page) and the loop goes on.
+        // An exception from the work is written to stderr (the plug-in reports it to the page) and the loop goes on.
         static void Execute(Action a)
         {
             try { a(); }
             catch (Exception ex)
             {
-                if (ex is System.Reflection.TargetInvocationException && ex.InnerException != null) ex = ex.InnerException;
-                if (Application.Current == null || !Application.Current.RaiseUnhandledException(ex))
-                    Console.Error.WriteLine("Unhandled exception on the UI thread: " + ex);
+                Console.Error.WriteLine("Unhandled exception on the UI thread: " + ex);
             }
         }
 
-        // Runs the queued work on the calling (UI) thread until InvokeShutdown.
+        // Runs the queued work on the calling (UI) thread, for good.
         public void Run()
         {
             while (true)
@@ -63,8 +57,7 @@ namespace System.Windows.Threading
                 Action a;
                 lock (queue)
                 {
-                    while (queue.Count == 0 && !shutdown) Monitor.Wait(queue);
-                    if (shutdown) return;
+                    while (queue.Count == 0) Monitor.Wait(queue);
                     a = queue.Dequeue();
                 }
                 Execute(a);
@@ -82,11 +75,6 @@ namespace System.Windows.Threading
                 Execute(a);
                 n++;
             }
-        }
-
-        public void InvokeShutdown()
-        {
-            lock (queue) { shutdown = true; Monitor.PulseAll(queue); }
         }
 
         internal void Animate(Storyboard s)

@@ -34,7 +34,6 @@ namespace System.Windows
 
     public struct Thickness
     {
-        public Thickness(double uniformLength) : this(uniformLength, uniformLength, uniformLength, uniformLength) { }
         public Thickness(double left, double top, double right, double bottom) : this() { Left = left; Top = top; Right = right; Bottom = bottom; }
         public double Left { get; set; }
         public double Top { get; set; }
@@ -46,7 +45,6 @@ namespace System.Windows
     {
         readonly TimeSpan? time;
         public Duration(TimeSpan timeSpan) { time = timeSpan; }
-        public static Duration Automatic => new Duration();
         public bool HasTimeSpan => time.HasValue;
         public TimeSpan TimeSpan => time.Value;
     }
@@ -72,8 +70,7 @@ namespace System.Windows
 
     public sealed class StartupEventArgs : EventArgs
     {
-        internal StartupEventArgs(IDictionary<string, string> initParams) { InitParams = initParams; }
-        public IDictionary<string, string> InitParams { get; private set; }
+        internal StartupEventArgs() { }
     }
 
     public delegate void StartupEventHandler(object sender, StartupEventArgs e);
@@ -101,8 +98,6 @@ namespace System.Windows.Markup
 
 namespace System.Windows.Input
 {
-    public enum Key { None, Tab, Enter, Escape, Space }
-
     public class MouseEventArgs : RoutedEventArgs
     {
         internal Point Position;
@@ -110,16 +105,9 @@ namespace System.Windows.Input
         public Point GetPosition(UIElement relativeTo) { return Position; }
     }
 
-    public sealed class MouseButtonEventArgs : MouseEventArgs
-    {
-        public bool Handled { get; set; }
-    }
+    public sealed class MouseButtonEventArgs : MouseEventArgs { }
 
-    public sealed class KeyEventArgs : RoutedEventArgs
-    {
-        public Key Key { get; internal set; }
-        public bool Handled { get; set; }
-    }
+    public sealed class KeyEventArgs : RoutedEventArgs { }
 
     public delegate void MouseEventHandler(object sender, MouseEventArgs e);
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);

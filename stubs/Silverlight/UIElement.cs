@@ -23,8 +23,7 @@ namespace System.Windows
         public Point RenderTransformOrigin { get; set; }
         public Geometry Clip { get; set; }
 
-        public event MouseEventHandler MouseMove, MouseEnter, MouseLeave;
-        public event MouseButtonEventHandler MouseLeftButtonUp;
+        public event MouseEventHandler MouseEnter;
         public event KeyEventHandler KeyDown;
 
         internal virtual IEnumerable<UIElement> VisualChildren => Enumerable.Empty<UIElement>();
@@ -81,7 +80,7 @@ namespace System.Windows
             if (!AcceptsInput) return;
             e.OriginalSource = this;
             OnInput(name, e);
-            ((Delegate)typeof(UIElement).GetField(name, Reflection.BindingFlags.Instance | Reflection.BindingFlags.NonPublic).GetValue(this))?.DynamicInvoke(this, e);
+            ((Delegate)typeof(UIElement).GetField(name, Reflection.BindingFlags.Instance | Reflection.BindingFlags.NonPublic)?.GetValue(this))?.DynamicInvoke(this, e);
         }
 
         public Size DesiredSize { get; private set; }
@@ -249,17 +248,11 @@ namespace System.Windows
         public Type TargetType { get; set; }
         public List<Setter> Setters { get; private set; }
 
-        // Setters give values only to properties that have no local value.
+        // Setters give values only to properties that hold none yet.
         internal void Apply(DependencyObject o)
         {
             foreach (Setter s in Setters)
             {
-                DependencyProperty dp = DependencyProperty.Find(o.GetType(), s.Property);
-                if (dp != null)
-                {
-                    if (o.ReadLocalValue(dp) == DependencyProperty.UnsetValue) o.SetValue(dp, Markup.Xaml.Convert(s.Value, dp.PropertyType, null));
-                    continue;
-                }
                 var p = Markup.Xaml.Property(o.GetType(), s.Property);
                 if (p.GetValue(o, null) == null) p.SetValue(o, Markup.Xaml.Convert(s.Value, p.PropertyType, null), null);
             }

@@ -2,7 +2,7 @@
 // that hosts the client (keeping the site's cookies, and sending them with the plug-in's requests
 // as a browser does), takes the plug-in's XAP source and the page's script functions from it,
 // loads the XAP's entry point, starts the App on a UI thread with the stand-in's dispatcher,
-// answers the file dialog with the given files (clicking the page's "add images" button), and
+// answers the file dialog with the given files (clicking the client's "add images" button), and
 // once all has settled prints what the client shows, then exits.
 //   mono SilverlightHost.exe <page URL> [--cookies <curl cookie jar>] [image files...]
 using System;
@@ -65,7 +65,7 @@ namespace SilverlightHost
             new Thread(() => { dispatcher = Dispatcher.CurrentDispatcher; started.Set(); dispatcher.Run(); }) { IsBackground = true }.Start();
             started.WaitOne();
 
-            Application app = OnUiThread(dispatcher, () => PluginHost.Start(entryPoint, null));
+            Application app = OnUiThread(dispatcher, () => PluginHost.Start(entryPoint));
             string shown = Settle(dispatcher, app);
             if (files.Count > 0)
             {

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server: the database server that the site reaches through System.Data.SqlClient.
 // It listens on 127.0.0.1:<port>, speaks enough of SQL Server's wire protocol (TDS 7.x: pre-login
-// without encryption, login, SQL batches, sp_executesql RPCs, attention) for the project's statements,
+// without encryption, login, SQL batches, sp_executesql RPCs) for the project's statements,
 // and runs every statement on SQLite (Microsoft.Data.Sqlite). The login's AttachDbFilename names the
 // SQLite file; a missing file is made from the T-SQL script beside it (same name, extension .sql).
 // Only the T-SQL that the project uses and SQLite lacks is translated (see Translate).
@@ -21,7 +21,7 @@ namespace SqlServerStandIn
 
 		public static void Main(string[] args)
 		{
-			int port = args.Length > 0 ? int.Parse(args[0]) : 14330;
+			int port = int.Parse(args[0]);
 			TcpListener listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:" + port);
@@ -79,7 +79,7 @@ namespace SqlServerStandIn
 		static readonly Regex Tokens = new Regex(
 			@"(?<str>(?:\bN)?'(?:[^']|'')*')|(?<now>\bGetDate\s*\(\s*\))|(?<insert>\bINSERT\s+(?!INTO\b))|(?<max>\(\s*max\s*\))",
 			RegexOptions.IgnoreCase);
-		static readonly Regex Top = new Regex(@"^\s*SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?\s+(.*?)[\s;]*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		static readonly Regex Top = new Regex(@"^\s*SELECT\s+TOP\s+(\d+)\s+(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
 		// T-SQL to SQLite: N'..' -> '..', GetDate() -> local time with ms, INSERT X -> INSERT INTO X,
 		// (max) -> (-1), SELECT TOP n ... -> SELECT ... LIMIT n. String literals are left as they are.

@@ -1,4 +1,4 @@
-// One client connection of the stand-in: TDS messages in, responses out, statements run on SQLite.
+// SQL Server stand-in: one client connection, TDS messages in, responses out, statements run on SQLite.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,12 +11,12 @@ namespace SqlServerStandIn
 	public class Session
 	{
 		const int Done = 0xFD, DoneProc = 0xFE, DoneInProc = 0xFF;
-		const int DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttention = 0x20, SelectCommand = 0xC1;
+		const int DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, SelectCommand = 0xC1;
+		const int PacketSize = 4096; // TDS's default: the login announces no other
 
 		readonly TcpClient client;
 		readonly NetworkStream stream;
 		readonly int spid;
-		int packetSize = 4096;
 		byte packetId;
 		SqliteConnection database;
 
@@ -43,8 +43,6 @@ namespace SqlServerStandIn
 						PreLogin(response);
 					else if (type == 0x10)
 						Login(data, response);
-					else if (type == 0x06)
-						response.Done(Done, DoneAttention, 0, 0);
 					else if (database == null || (type != 0x01 && type != 0x03))
 					{
 						response.Error("The SQL Server stand-in does not take TDS messages of type " + type + " here.", 16);
@@ -93,7 +91,7 @@ namespace SqlServerStandIn
 			int offset = 0;
 			do
 			{
-				int length = Math.Min(packetSize - 8, payload.Length - offset);
+				int length = Math.Min(PacketSize - 8, payload.Length - offset);
 				bool last = offset + length == payload.Length;
 				packets.Write(new byte[] { 0x04, (byte)(last ? 1 : 0), (byte)((length + 8) >> 8), (byte)(length + 8), (byte)(spid >> 8), (byte)spid, ++packetId, 0 });
 				packets.Write(payload, offset, length);
@@ -118,7 +116,6 @@ namespace SqlServerStandIn
 		{
 			TdsReader login = new TdsReader(data, 4);
 			uint version = login.U32();
-			int size = (int)login.U32();
 			login.Position = 82;
 			string file = Encoding.Unicode.GetString(data, login.U16(), 2 * login.U16());
 			try
@@ -133,10 +130,6 @@ namespace SqlServerStandIn
 				response.Done(Done, DoneError, 0, 0);
 				return;
 			}
-			if (size >= 512 && size <= 32767)
-				packetSize = size;
-			response.EnvChange(1, Path.GetFileNameWithoutExtension(file), "master");
-			response.EnvChange(2, "us_english", "");
 			response.Bytes(new byte[] { 0xE3, 8, 0, 7, 5 });
 			response.Bytes(TdsType.Collation);
 			response.U8(0);
@@ -147,7 +140,6 @@ namespace SqlServerStandIn
 			response.Bytes(new byte[] { (byte)(version >> 24), (byte)(version >> 16), (byte)(version >> 8), (byte)version });
 			response.BVarChar(program);
 			response.Bytes(new byte[] { 11, 0, 0, 0 });
-			response.EnvChange(4, packetSize.ToString(), "4096");
 			response.Done(Done, 0, 0, 0);
 		}
 
@@ -173,10 +165,8 @@ namespace SqlServerStandIn
 			try
 			{
 				TdsReader reader = AfterHeaders(data);
-				int nameLength = reader.U16();
-				string procedure = nameLength == 0xFFFF ? "#" + reader.U16() : reader.Chars(nameLength);
-				if (procedure != "#10" && !procedure.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
-					throw new NotSupportedException("The SQL Server stand-in runs no procedure but sp_executesql (called: " + procedure + ").");
+				if (reader.U16() != 0xFFFF || reader.U16() != 10)
+					throw new NotSupportedException("The SQL Server stand-in runs no procedure but sp_executesql (procedure ID 10).");
 				reader.U16();
 				for (int i = 0; !reader.AtEnd; i++)
 				{

@@ -273,7 +273,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
             Tuple<bool, double> shown = null;
             UiThread.Run(() =>
             {
-                var page = (MainPage)PluginHost.Start(typeof(App), null).RootVisual;
+                var page = (MainPage)PluginHost.Start(typeof(App)).RootVisual;
                 var strip = (ScrollingItemsControl)page.FindName("ThumbnailsControl");
                 UiThread.Until(() => strip.Items.Count == 2 && strip.Items.Cast<ThumbnailDisplay>()
                     .All(tile => ((VisualStateGroup)tile.FindName("ThumbnailStates")).CurrentState?.Name == "ThumbnailAppear"));
