@@ -166,7 +166,7 @@ namespace SqlServerStandIn
 				{
 					case TdsType.Guid:
 						U8(16);
-						Bytes((value as byte[] ?? Guid.Parse(value.ToString()).ToByteArray()));
+						Bytes(Guid.Parse(value.ToString()).ToByteArray());
 						break;
 					case TdsType.DateTimeN:
 						DateTime time = DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture);
@@ -182,7 +182,7 @@ namespace SqlServerStandIn
 						U32(ticks);
 						break;
 					case TdsType.Image:
-						byte[] blob = value as byte[] ?? Encoding.UTF8.GetBytes(Convert.ToString(value, CultureInfo.InvariantCulture));
+						byte[] blob = (byte[])value;
 						U8(16);
 						Bytes(new byte[16 + 8]);
 						U32(blob.Length);
