@@ -20,7 +20,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
 
                 if ( albumID != Guid.Empty )
                 {
-                    SqlConnection connection = WebCommon.CreateConnection();
+                    using SqlConnection connection = WebCommon.CreateConnection();
                     SqlCommand command = new SqlCommand();
 
                     command.Connection = connection;

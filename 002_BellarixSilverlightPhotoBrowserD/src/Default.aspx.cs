@@ -20,7 +20,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
         {
             if ( displayAlbumsPanel.Visible )
             {
-                SqlConnection connection = WebCommon.CreateConnection();
+                using SqlConnection connection = WebCommon.CreateConnection();
                 SqlCommand command = new SqlCommand();
 
                 command.Connection = connection;
@@ -101,7 +101,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
 
             Guid newAlbumID = Guid.NewGuid();
 
-            SqlConnection connection = WebCommon.CreateConnection();
+            using SqlConnection connection = WebCommon.CreateConnection();
             SqlCommand command = new SqlCommand();
 
             command.Connection = connection;

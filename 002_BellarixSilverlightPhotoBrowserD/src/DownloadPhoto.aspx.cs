@@ -20,7 +20,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
 
                 if ( photoID != Guid.Empty )
                 {
-                    SqlConnection connection = WebCommon.CreateConnection();
+                    using SqlConnection connection = WebCommon.CreateConnection();
                     SqlCommand command = new SqlCommand();
 
                     command.Connection = connection;
@@ -43,7 +43,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
                             Response.ClearHeaders();
                             Response.AddHeader( "Content-Length", imageData.Length.ToString() );
                             Response.ContentType = contentType;
-                            Response.AddHeader( "Content-Disposition", "attachment; filename=" + filename );
+                            Response.AddHeader( "Content-Disposition", "attachment; filename=\"" + filename + "\"" );
                             Response.Expires = 0;
                             Response.ExpiresAbsolute = DateTime.Now;
                             Response.Buffer = false;
