@@ -156,8 +156,8 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
                 targetToPoint = new Point(0, 0);
             }
 
-            Bitmap targetBitmap = new Bitmap(targetBitmapSize.Width, targetBitmapSize.Height);
-            Graphics gfx = Graphics.FromImage(targetBitmap);
+            using Bitmap targetBitmap = new Bitmap(targetBitmapSize.Width, targetBitmapSize.Height);
+            using Graphics gfx = Graphics.FromImage(targetBitmap);
             gfx.Clear(BackgroundColor);
             gfx.DrawImage(SourceBitmap, new Rectangle(targetToPoint, resizedSize), new Rectangle(copyFromPoint, copyFromSize), GraphicsUnit.Pixel);
 

@@ -26,8 +26,12 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
 				HttpCookie authenticationCookie = application.Request.Cookies[FormsAuthentication.FormsCookieName];
 				if (authenticationCookie != null && !string.IsNullOrEmpty(authenticationCookie.Value))
 				{
-					FormsAuthenticationTicket formsAuthenticationTicket = FormsAuthentication.Decrypt(authenticationCookie.Value);
-					application.Context.User = new GenericPrincipal(new GenericIdentity(formsAuthenticationTicket.Name, "Custom"), new string[0]);
+					FormsAuthenticationTicket formsAuthenticationTicket = null;
+					// A cookie that can't be read, e.g. from an earlier key, leaves the request anonymous.
+					try { formsAuthenticationTicket = FormsAuthentication.Decrypt(authenticationCookie.Value); }
+					catch (System.Exception) { }
+					if (formsAuthenticationTicket != null && !formsAuthenticationTicket.Expired)
+						application.Context.User = new GenericPrincipal(new GenericIdentity(formsAuthenticationTicket.Name, "Custom"), new string[0]);
 				}
 			}
 		}

@@ -40,6 +40,11 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
 
             Assert.Contains("enter edit mode", site.PostBack("Default.aspx", page, "exitEditModeLinkButton"));
             Assert.Contains("enter edit mode", site.GetPage("Default.aspx"));
+
+            // A ticket the site can't read, e.g. one sealed with an earlier key, is a visitor's.
+            SiteClient stale = new SiteClient();
+            stale.Cookies.Add(new Uri(SiteFixture.Url), new Cookie(".PHOTOBROWSERAUTH", "0123456789ABCDEF0123456789ABCDEF"));
+            Assert.Contains("enter edit mode", stale.GetPage("Default.aspx"));
         }
 
         [Fact]

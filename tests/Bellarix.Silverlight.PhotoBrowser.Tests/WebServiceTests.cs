@@ -87,7 +87,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
             Assert.Equal(albumThumbnail, page.Content.ReadAsByteArrayAsync().Result);
 
             var download = site.Get("DownloadPhoto.aspx?ID=" + second);
-            Assert.Equal("attachment; filename=hill.png", string.Join(";", download.Content.Headers.GetValues("Content-Disposition")));
+            Assert.Equal("attachment; filename=\"hill.png\"", string.Join(";", download.Content.Headers.GetValues("Content-Disposition")));
             Assert.Equal(png, download.Content.ReadAsByteArrayAsync().Result);
         }
 

@@ -14,7 +14,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public ThumbnailInfo[] GetThumbnailsArray(string albumID, int startIndex, int count)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -52,7 +52,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public ThumbnailInfo GetThumbnailForImage(string id)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -77,7 +77,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			if (!GetPhotoCanEdit(id))
 				throw new AccessDeniedException();
 
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -90,7 +90,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public byte[] GetThumbnailImage(string id)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -111,7 +111,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public byte[] GetImage(string id)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -131,7 +131,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public ColorInfo GetBaseColorForImage(string id)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -156,7 +156,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			int totalBlue = 0;
 
 			ImageConverter ic = new ImageConverter();
-			Bitmap image = ic.ConvertFrom(thumbnailStream) as Bitmap;
+			using Bitmap image = ic.ConvertFrom(thumbnailStream) as Bitmap;
 
 			for (int x = 0; x < image.Width; x++)
 				for (int y = 0; y < image.Height; y++)
@@ -188,7 +188,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			if (!GetPhotoCanEdit(id))
 				throw new AccessDeniedException();
 
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -197,7 +197,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 
 			command.Parameters.Add("@ID", SqlDbType.UniqueIdentifier).Value = new Guid(id);
 			command.Parameters.Add("@Title", SqlDbType.NVarChar, 400).Value = title;
-			command.Parameters.Add("@Description", SqlDbType.NVarChar, description.Length).Value = description;
+			command.Parameters.Add("@Description", SqlDbType.NVarChar).Value = description ?? string.Empty;
 
 			command.ExecuteNonQuery();
 		}
@@ -245,7 +245,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public AlbumInfo GetAlbumInfo(string albumID)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -276,7 +276,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			if (!GetAlbumCanEdit(id))
 				throw new AccessDeniedException();
 
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -285,7 +285,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 
 			command.Parameters.Add("@ID", SqlDbType.UniqueIdentifier).Value = new Guid(id);
 			command.Parameters.Add("@Title", SqlDbType.NVarChar, 400).Value = title;
-			command.Parameters.Add("@Description", SqlDbType.NVarChar, description.Length).Value = description;
+			command.Parameters.Add("@Description", SqlDbType.NVarChar).Value = description ?? string.Empty;
 
 			command.ExecuteNonQuery();
 		}
@@ -293,7 +293,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public void SetImageToAlbumThumbnail(string id)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -335,10 +335,10 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			{
 				imageData = ic.ConvertTo(resizedImage, typeof(byte[])) as byte[];
 
-				connection = WebCommon.CreateConnection();
+				using SqlConnection updateConnection = WebCommon.CreateConnection();
 
 				command = new SqlCommand();
-				command.Connection = connection;
+				command.Connection = updateConnection;
 				command.CommandType = CommandType.Text;
 				command.CommandText = "UPDATE PhotoAlbums SET Thumbnail = @Thumbnail, ThumbnailContentType = @ThumbnailContentType, DateModified = GetDate() WHERE ID = @ID";
 
@@ -353,7 +353,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 		[WebMethod]
 		public byte[] GetAlbumThumbnail(string id)
 		{
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
@@ -379,7 +379,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			if (!GetAlbumCanEdit(id))
 				throw new AccessDeniedException();
 
-			SqlConnection connection = WebCommon.CreateConnection();
+			using SqlConnection connection = WebCommon.CreateConnection();
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = connection;
