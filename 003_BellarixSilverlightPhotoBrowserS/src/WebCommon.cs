@@ -27,7 +27,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
 				if (authenticationCookie != null && !string.IsNullOrEmpty(authenticationCookie.Value))
 				{
 					FormsAuthenticationTicket formsAuthenticationTicket = null;
-					// A cookie that can't be read, e.g. from an earlier key, leaves the request anonymous.
+					// A cookie that can't be read (e.g. from an earlier key) or an expired ticket leaves the request anonymous.
 					try { formsAuthenticationTicket = FormsAuthentication.Decrypt(authenticationCookie.Value); }
 					catch (System.Exception) { }
 					if (formsAuthenticationTicket != null && !formsAuthenticationTicket.Expired)
