@@ -17,7 +17,8 @@ namespace Bellarix.Silverlight.PhotoBrowser {
     public partial class ThumbnailDisplay : PhotoControlBase {
         
         /// <summary>
-        /// Shared by every tile; each draws its own delay from it on a background thread.
+        /// Shared by every tile; each draws its own delay from it on a background thread, under a
+        /// lock since Random is not thread-safe.
         /// </summary>
         private static Random random = new Random();
         
@@ -75,10 +76,13 @@ namespace Bellarix.Silverlight.PhotoBrowser {
             VisualStateManager.GoToState(this, "ThumbnailDisappear", true);
             if (newThumbnail != null) {
                 Thread thread = new Thread(() => {
-                    Thread.Sleep(random.Next(1000, 2000));
+                    int delay;
+                    lock (random)
+                        delay = random.Next(1000, 2000);
+                    Thread.Sleep(delay);
                     // The service call is marshalled back to the UI thread through the Dispatcher
                     // instead of being made from the sleeping worker thread.
-                    Dispatcher.BeginInvoke(new Action(() => SoapClient.GetThumbnailImageAsync(newThumbnail.ID)));
+                    Dispatcher.BeginInvoke(new Action(() => SoapClient.GetThumbnailImageAsync(newThumbnail.ID, newThumbnail)));
                 });
                 thread.Start();
             }
@@ -105,12 +109,13 @@ namespace Bellarix.Silverlight.PhotoBrowser {
         
         /// <summary>
         /// On error a message box is shown and the picture stays hidden. A null result still plays
-        /// the appear animation, with the previous sources left in place.
+        /// the appear animation, with the previous sources left in place. A result for a thumbnail
+        /// the tile no longer holds is dropped.
         /// </summary>
         private void soapClient_GetThumbnailImageCompleted(object sender, GetThumbnailImageCompletedEventArgs e) {
             if (e.Error != null) {
                 MessageBox.Show(ErrorResources.ErrorTitle, string.Format(ErrorResources.PictureDisplay_GetImage, e.Error.ToString()), MessageBoxButtons.OkOnly);
-            } else {
+            } else if (e.UserState == Thumbnail) {
                 if (e.Result != null) {
                     BitmapImage image = new BitmapImage();
                     BitmapImage reflectedImage = new BitmapImage();

@@ -120,6 +120,7 @@ namespace Bellarix.Silverlight.PhotoBrowser
                                             while ((count = newStream.Read(buffer, 0, buffer.Length)) > 0)
                                                 this.uploadStream.Write(buffer, 0, count);
                                             this.uploadStream.Flush();
+                                            newStream.Close();
 
                                             Thread.Sleep(200);
 
@@ -416,8 +417,9 @@ namespace Bellarix.Silverlight.PhotoBrowser
         {
             this.aborting = true;
             this.AbortButton.IsEnabled = false;
-            // While a request is in flight, the abort is completed by the chunk-completed handler.
-            // In any other state the panel is marked Aborted and closed at once.
+            // While a request is in flight, the abort is completed by the chunk-completed handler,
+            // and while the final chunk is held back, by the key-press timer. In any other state
+            // the panel is marked Aborted and closed at once.
             if (this.State != UploadPanelState.Uploading)
             {
                 this.State = UploadPanelState.Aborted;
@@ -464,7 +466,7 @@ namespace Bellarix.Silverlight.PhotoBrowser
         /// Runs on a timer thread, not the UI thread. The key-time check is taken under syncLock,
         /// and the text boxes are read only inside the dispatched callback. Once no key has been
         /// pressed for more than five seconds, the timer is disposed and the held final chunk is
-        /// sent with the current title and description.
+        /// sent with the current title and description, or the slot is released after an abort.
         /// </summary>
         private void keyPressDelayTimer_elapsed(object userData)
         {
@@ -482,7 +484,10 @@ namespace Bellarix.Silverlight.PhotoBrowser
                 dispatcher.BeginInvoke((Action)(() => 
                 {
                     byte[] data = (byte[])userData;
-                    this.SoapClient.AppendImageChunkAsync(this.ImageSlotInfo.ImageSlotID, data, true, this.TitleTextBox.Text, this.DescriptionTextBox.Text, data.Length);
+                    if (this.aborting)
+                        this.SoapClient.AbortImageSlotAsync(this.ImageSlotInfo.ImageSlotID);
+                    else
+                        this.SoapClient.AppendImageChunkAsync(this.ImageSlotInfo.ImageSlotID, data, true, this.TitleTextBox.Text, this.DescriptionTextBox.Text, data.Length);
                 }));
             }
         }

@@ -55,5 +55,8 @@ namespace System.Windows.Interop
 
         // A click: the left button released over the button.
         public static void Click(UIElement button) { Mouse(button, "MouseLeftButtonUp", new Point()); }
+
+        // A key pressed in the target, e.g. a text box.
+        public static void Key(UIElement target) { target.RaiseInput("KeyDown", new KeyEventArgs()); }
     }
 }

@@ -59,7 +59,7 @@ namespace System.Windows.Controls
 
         // Calls the virtual On<name> (virtual dispatch through reflection).
         internal override void OnInput(string name, RoutedEventArgs e) =>
-            typeof(Control).GetMethod("On" + name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, new object[] { e });
+            typeof(Control).GetMethod("On" + name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.Invoke(this, new object[] { e });
 
         protected virtual void OnMouseMove(MouseEventArgs e) { }
         protected virtual void OnMouseEnter(MouseEventArgs e) { }

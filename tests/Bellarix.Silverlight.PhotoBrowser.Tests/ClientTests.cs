@@ -224,6 +224,19 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
 
             Assert.Equal(new[] { State.WaitForPreload, State.WaitForUpload, State.Uploading, State.Aborted }, states.ToArray());
             Assert.Equal(ChunkProgress(png.Length)[0], abortedAt);
+
+            // While the title is being typed, the last chunk waits; an abort then sends it no more.
+            states.Clear();
+            UiThread.Run(() =>
+            {
+                UploadPanel panel = StartUpload(states);
+                PluginHost.Key((TextBox)panel.FindName("TitleTextBox"));
+                double[] chunks = ChunkProgress(png.Length);
+                UiThread.Until(() => Progress(panel).Value == chunks[chunks.Length - 2]);
+                PluginHost.Click((Button)panel.FindName("AbortButton"));
+                UiThread.Until(() => panel.State != State.Uploading);
+            });
+            Assert.Equal(State.Aborted, states.Last());
             Assert.Empty(Thumbnails(editor, album));
             Assert.Equal("false", (string)editor.Soap("GetAlbumInfo", "albumID", album).Element(ns + "HasThumbnail"));
         }
@@ -254,7 +267,13 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
                 foreach (ThumbnailDisplay tile in tiles)
                     strip.Items.Add(tile);
                 Func<ThumbnailDisplay, BitmapImage> source = tile => ((Image)tile.FindName("Image")).Source as BitmapImage;
-                UiThread.Until(() => tiles.All(tile => source(tile) != null));
+                // A tile cleared before its delayed request shows no picture.
+                var cleared = new ThumbnailDisplay { Thumbnail = infos[0] };
+                strip.Items.Add(cleared);
+                cleared.Thumbnail = null;
+                DateTime settled = DateTime.Now.AddSeconds(3);
+                UiThread.Until(() => tiles.All(tile => source(tile) != null) && DateTime.Now > settled);
+                Assert.Null(source(cleared));
                 loaded.AddRange(tiles.Select(tile => Tuple.Create(source(tile).PixelWidth, source(tile).PixelHeight)));
                 appeared.AddRange(tiles.Select(tile => ((VisualStateGroup)tile.FindName("ThumbnailStates")).CurrentState.Name));
             });

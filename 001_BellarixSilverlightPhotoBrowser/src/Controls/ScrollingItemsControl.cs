@@ -114,7 +114,10 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
                     AnimatedScroll(speedFactor, true);
                 }
                 else
+                {
                     StopLastAnimation();
+                    lastSpeedFactor = 0.0;
+                }
             }
         }
 
