@@ -57,7 +57,7 @@ namespace System.Windows.Controls
 
         internal override bool AcceptsInput => IsEnabled;
 
-        // Calls the virtual On<name> (virtual dispatch through reflection).
+        // Calls the virtual On<name> where Control has one (virtual dispatch through reflection).
         internal override void OnInput(string name, RoutedEventArgs e) =>
             typeof(Control).GetMethod("On" + name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.Invoke(this, new object[] { e });
 
