@@ -70,14 +70,14 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
                 resizedSize.Width = targetSize.Width;
                 // Height follows the width scale, e.g. 800x600 to width 200 gives 600*(200/800) =
                 // 150.
-                resizedSize.Height = (int)Math.Floor((double)SourceSize.Height * ((double)targetSize.Width / SourceSize.Width));
+                resizedSize.Height = (int)Math.Floor(SourceSize.Height * ((double)targetSize.Width / SourceSize.Width));
                 targetBitmapSize = resizedSize;
             }
             else if (targetSize.Width == 0)
             {
                 // Width follows the height scale, e.g. 800x600 to height 300 gives 800*(300/600) =
                 // 400.
-                resizedSize.Width = (int)Math.Floor((double)SourceSize.Width * ((double)targetSize.Height / SourceSize.Height));
+                resizedSize.Width = (int)Math.Floor(SourceSize.Width * ((double)targetSize.Height / SourceSize.Height));
                 resizedSize.Height = targetSize.Height;
                 targetBitmapSize = resizedSize;
             }
@@ -124,11 +124,11 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
                             resizedSize.Height = targetSize.Height;
                             resizedSize.Width = (int)Math.Floor((double)targetSize.Height / SourceSize.Height * SourceSize.Width);
 
-                            double probablyWidth = (((double)resizedSize.Width - targetSize.Width) / 2);
+                            double overhangWidth = (((double)resizedSize.Width - targetSize.Width) / 2);
                             // The overhang is in resized pixels and is scaled back to source
                             // pixels, e.g. 800x600 to 100x100: resized 133 wide, overhang 16.5,
                             // source offset floor(16.5*800/133) = 99, copy width 800-198 = 602.
-                            copyFromPoint.X = (int)Math.Floor(probablyWidth * ((double)SourceSize.Width / resizedSize.Width));
+                            copyFromPoint.X = (int)Math.Floor(overhangWidth * ((double)SourceSize.Width / resizedSize.Width));
                             copyFromPoint.Y = 0;
                             copyFromSize.Width = SourceSize.Width - copyFromPoint.X * 2;
                         }
@@ -137,8 +137,8 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
                             resizedSize.Width = targetSize.Width;
                             resizedSize.Height = (int)Math.Floor((double)targetSize.Width / SourceSize.Width * SourceSize.Height);
 
-                            double probablyHeight = (((double)resizedSize.Height - targetSize.Height) / 2);
-                            copyFromPoint.Y = (int)Math.Floor(probablyHeight * ((double)SourceSize.Height / resizedSize.Height));
+                            double overhangHeight = (((double)resizedSize.Height - targetSize.Height) / 2);
+                            copyFromPoint.Y = (int)Math.Floor(overhangHeight * ((double)SourceSize.Height / resizedSize.Height));
                             copyFromPoint.X = 0;
                             copyFromSize.Height = SourceSize.Height - copyFromPoint.Y * 2;
                         }
@@ -161,20 +161,19 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server
             gfx.Clear(BackgroundColor);
             gfx.DrawImage(SourceBitmap, new Rectangle(targetToPoint, resizedSize), new Rectangle(copyFromPoint, copyFromSize), GraphicsUnit.Pixel);
 
-            MemoryStream tempBitmap = new MemoryStream();
+            MemoryStream stream = new MemoryStream();
             ImageFormat format = SourceBitmap.RawFormat;
             // The source format is kept when it is JPEG, GIF or PNG; any other format is saved as
             // PNG.
             if (format.Guid != ImageFormat.Jpeg.Guid
                 && format.Guid != ImageFormat.Gif.Guid
                 && format.Guid != ImageFormat.Png.Guid) format = ImageFormat.Png;
-            targetBitmap.Save(tempBitmap, format);
-            tempBitmap.Position = 0;
+            targetBitmap.Save(stream, format);
+            stream.Position = 0;
 
             // The result is decoded from the saved stream, so it carries the chosen format instead
             // of the in-memory bitmap's.
-            Bitmap result = (Bitmap)Bitmap.FromStream(tempBitmap);
-            return result;
+            return (Bitmap)Bitmap.FromStream(stream);
         }
 
         public Color BackgroundColor

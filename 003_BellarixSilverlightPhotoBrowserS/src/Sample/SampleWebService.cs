@@ -149,14 +149,14 @@ namespace Bellarix.Silverlight.PhotoBrowser.Server.Sample
 			return colorInfo;
 		}
 
-		private ColorInfo GetBaseColor(byte[] thumbnailStream)
+		private ColorInfo GetBaseColor(byte[] thumbnailData)
 		{
 			int totalRed = 0;
 			int totalGreen = 0;
 			int totalBlue = 0;
 
 			ImageConverter ic = new ImageConverter();
-			using Bitmap image = ic.ConvertFrom(thumbnailStream) as Bitmap;
+			using Bitmap image = ic.ConvertFrom(thumbnailData) as Bitmap;
 
 			for (int x = 0; x < image.Width; x++)
 				for (int y = 0; y < image.Height; y++)
