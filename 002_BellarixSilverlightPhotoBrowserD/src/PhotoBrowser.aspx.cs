@@ -30,8 +30,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.DemoSite
             UriBuilder myServiceUrlBuilder = new UriBuilder(myUrl.Scheme, myUrl.Host, myUrl.Port);
             myServiceUrlBuilder.Path = this.Page.ResolveUrl("PhotoBrowserService.asmx");
 
-            string serviceUrl = myServiceUrlBuilder.ToString();
-            return serviceUrl;
+            return myServiceUrlBuilder.ToString();
         }
     }
 }
