@@ -18,7 +18,7 @@ namespace Bellarix.Silverlight.PhotoBrowser {
         PhotoBrowserServiceSoapClient soapClient = null;
 		
 		/// <summary>
-		/// LocalizeControl runs on both Loaded and OnApplyTemplate, so LocalizateOverride can run
+		/// LocalizeControl runs on both Loaded and OnApplyTemplate, so LocalizeOverride can run
 		/// more than once and must be safe to repeat.
 		/// </summary>
 		public BrowserControlBase() : base() {
@@ -48,10 +48,10 @@ namespace Bellarix.Silverlight.PhotoBrowser {
             }
         }
         protected void LocalizeControl() {
-            LocalizateOverride();
+            LocalizeOverride();
         }
 
-        protected virtual void LocalizateOverride() {
+        protected virtual void LocalizeOverride() {
         }
 
         /// <summary>

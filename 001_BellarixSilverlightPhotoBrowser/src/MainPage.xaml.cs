@@ -21,8 +21,8 @@ namespace Bellarix.Silverlight.PhotoBrowser {
             Loaded += new RoutedEventHandler(MainPage_Loaded);
         }
 
-        protected override void LocalizateOverride() {
-            base.LocalizateOverride();
+        protected override void LocalizeOverride() {
+            base.LocalizeOverride();
             AddImagesButton.Content = DialogResources.MainPage_AddImagesButton;
         }
 

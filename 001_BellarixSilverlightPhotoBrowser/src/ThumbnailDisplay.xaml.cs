@@ -62,8 +62,8 @@ namespace Bellarix.Silverlight.PhotoBrowser {
             VisualStateManager.GoToState(this, "MouseLeave", false);
         }
         
-        protected override void LocalizateOverride() {
-            base.LocalizateOverride();
+        protected override void LocalizeOverride() {
+            base.LocalizeOverride();
             SetDefaultImageButton.Content = DialogResources.ThumbnailDisplay_SetDefaultButton;
         }
         

@@ -11,7 +11,6 @@ namespace Bellarix.Silverlight.PhotoBrowser
 
     using Bellarix.Silverlight.PhotoBrowser.PhotoBrowserService;
 
-    using Action = System.Action;
     using Timer = System.Threading.Timer;
 
     #endregion
@@ -186,9 +185,9 @@ namespace Bellarix.Silverlight.PhotoBrowser
             soapClient.AbortImageSlotCompleted += new EventHandler<AsyncCompletedEventArgs>(soapClient_AbortImageSlotCompleted);
         }
 
-        protected override void LocalizateOverride()
+        protected override void LocalizeOverride()
         {
-            base.LocalizateOverride();
+            base.LocalizeOverride();
 
             this.abortTextBlock.Text = DialogResources.UploadPanel_Aborted;
             this.textBlock.Text = DialogResources.UploadPanel_Completed;
@@ -204,7 +203,7 @@ namespace Bellarix.Silverlight.PhotoBrowser
             else
             {
                 // The slot ID from this result is used by every later chunk and by abort.
-                this.info = (ImageSlotInfo)e.Result;
+                this.info = e.Result;
                 this.SendNextChunk();
             }
         }
@@ -479,16 +478,14 @@ namespace Bellarix.Silverlight.PhotoBrowser
             {
                 this.keyPressDelayTimer.Dispose();
 
-                System.Windows.Threading.Dispatcher dispatcher = this.Dispatcher;
-
-                dispatcher.BeginInvoke((Action)(() => 
+                this.Dispatcher.BeginInvoke(() => 
                 {
                     byte[] data = (byte[])userData;
                     if (this.aborting)
                         this.SoapClient.AbortImageSlotAsync(this.ImageSlotInfo.ImageSlotID);
                     else
                         this.SoapClient.AppendImageChunkAsync(this.ImageSlotInfo.ImageSlotID, data, true, this.TitleTextBox.Text, this.DescriptionTextBox.Text, data.Length);
-                }));
+                });
             }
         }
 

@@ -12,7 +12,7 @@ namespace Bellarix.Silverlight.PhotoBrowser {
         /// Value is clamped only in the CLR setter; setting ValueProperty through SetValue, a
         /// binding or a style skips the clamp and the NaN check.
         /// </summary>
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(UploadProgressBar), new PropertyMetadata((double)0, new PropertyChangedCallback(OnValueChanged)));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(UploadProgressBar), new PropertyMetadata(0.0, new PropertyChangedCallback(OnValueChanged)));
         public double Value {
             get {
                 return (double)GetValue(ValueProperty);
@@ -35,7 +35,7 @@ namespace Bellarix.Silverlight.PhotoBrowser {
         private bool glowingAnimationPlaying = false;
         private Storyboard heightAnimationStoryboard = null;
 
-        public static readonly DependencyProperty MinValueProperty = DependencyProperty.Register("MinValue", typeof(double), typeof(UploadProgressBar), new PropertyMetadata((double)0, new PropertyChangedCallback(OnLimiterPropertyChanged)));
+        public static readonly DependencyProperty MinValueProperty = DependencyProperty.Register("MinValue", typeof(double), typeof(UploadProgressBar), new PropertyMetadata(0.0, new PropertyChangedCallback(OnLimiterPropertyChanged)));
         public double MinValue {
             get {
                 return (double)GetValue(MinValueProperty);
@@ -47,7 +47,7 @@ namespace Bellarix.Silverlight.PhotoBrowser {
             }
         }
 
-        public static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register("MaxValue", typeof(double), typeof(UploadProgressBar), new PropertyMetadata((double)1, new PropertyChangedCallback(OnLimiterPropertyChanged)));
+        public static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register("MaxValue", typeof(double), typeof(UploadProgressBar), new PropertyMetadata(1.0, new PropertyChangedCallback(OnLimiterPropertyChanged)));
         public double MaxValue {
             get {
                 return (double)GetValue(MaxValueProperty);
@@ -133,16 +133,16 @@ namespace Bellarix.Silverlight.PhotoBrowser {
                 }
 
                 heightAnimationStoryboard = new Storyboard();
-                DoubleAnimation ySplitAnimation = new DoubleAnimation();
-                ySplitAnimation.From = startHeight;
-                ySplitAnimation.To = LayoutRoot.ActualHeight * valueRatio;
+                DoubleAnimation heightAnimation = new DoubleAnimation();
+                heightAnimation.From = startHeight;
+                heightAnimation.To = LayoutRoot.ActualHeight * valueRatio;
 
                 Duration duration = new Duration(TimeSpan.FromMilliseconds(300));
-                ySplitAnimation.Duration = duration;
+                heightAnimation.Duration = duration;
 
-                Storyboard.SetTarget(ySplitAnimation, ValueIndicator);
-                Storyboard.SetTargetProperty(ySplitAnimation, new PropertyPath(FrameworkElement.HeightProperty));
-                heightAnimationStoryboard.Children.Add(ySplitAnimation);
+                Storyboard.SetTarget(heightAnimation, ValueIndicator);
+                Storyboard.SetTargetProperty(heightAnimation, new PropertyPath(FrameworkElement.HeightProperty));
+                heightAnimationStoryboard.Children.Add(heightAnimation);
                 heightAnimationStoryboard.Duration = duration;
 
                 heightAnimationStoryboard.Begin();

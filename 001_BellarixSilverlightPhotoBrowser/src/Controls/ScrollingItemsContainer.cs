@@ -62,7 +62,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
         internal Size ArrangeChildren()
         {
             var totalWidth = 0.0;
-            var maxHeigth = 0.0;
+            var maxHeight = 0.0;
 
             if (!this.childrenArrange)
             {
@@ -74,7 +74,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
                         // Measured with unbounded space so each child reports its natural size.
                         child.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
                         totalWidth += child.DesiredSize.Width;
-                        maxHeigth = Math.Max(child.DesiredSize.Height, maxHeigth);
+                        maxHeight = Math.Max(child.DesiredSize.Height, maxHeight);
                     }
 
                     var currentOffset = this.HorizontalOffset;
@@ -122,7 +122,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
             }
 
             // When re-entered, returns an empty 0×0 size without arranging.
-            return new Size(totalWidth, maxHeigth);
+            return new Size(totalWidth, maxHeight);
         }
 
         public double HorizontalOffset
@@ -152,10 +152,10 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
         {
             var itemsContainer = target as ScrollingItemsContainer;
             if (itemsContainer != null)
-                itemsContainer.OnScrollableWithChanged((double)e.OldValue, (double)e.NewValue);
+                itemsContainer.OnScrollableWidthChanged((double)e.OldValue, (double)e.NewValue);
         }
 
-        private void OnScrollableWithChanged(double oldValue, double newValue)
+        private void OnScrollableWidthChanged(double oldValue, double newValue)
         {
             if (this.HorizontalOffset > newValue)
             {

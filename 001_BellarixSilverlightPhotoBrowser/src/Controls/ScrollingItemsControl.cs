@@ -195,9 +195,9 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
 
                 // Never positive: zero when the strip fits, otherwise the overflow width as a
                 // negative margin; e.g. control 800, strip 1000, padding 10 gives -220.
-                var horizanlMargin = Math.Min(0.0, controlSize.Width - (containerSize.Width + (ItemsPanelPadding * 2.0)));
+                var horizontalMargin = Math.Min(0.0, controlSize.Width - (containerSize.Width + (ItemsPanelPadding * 2.0)));
                 var verticalMargin = Math.Min(0.0, (controlSize.Height - containerSize.Height) / 2.0);
-                layoutRoot.Margin = new Thickness(0.0d, verticalMargin, horizanlMargin, verticalMargin);
+                layoutRoot.Margin = new Thickness(0.0d, verticalMargin, horizontalMargin, verticalMargin);
 
                 // Clipping to the control's own rectangle hides the overflowing part of the strip.
                 if (ClipToBounds)
@@ -289,9 +289,9 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
 
         private static void OnHorizontalOffsetChanged(System.Windows.DependencyObject target, System.Windows.DependencyPropertyChangedEventArgs e)
         {
-            var itemsContainer = target as ScrollingItemsControl;
+            var control = target as ScrollingItemsControl;
             if (target != null)
-                itemsContainer.OnHorizontalOffsetChanged((double)e.OldValue, (double)e.NewValue);
+                control.OnHorizontalOffsetChanged((double)e.OldValue, (double)e.NewValue);
         }
 
         private void OnHorizontalOffsetChanged(double oldValue, double newValue)
@@ -311,12 +311,12 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
 
         private static void OnScrollableWidthChanged(System.Windows.DependencyObject target, System.Windows.DependencyPropertyChangedEventArgs e)
         {
-            var itemsContainer = target as ScrollingItemsControl;
-            if (itemsContainer != null)
-                itemsContainer.OnScrollableWithChanged((double)e.OldValue, (double)e.NewValue);
+            var control = target as ScrollingItemsControl;
+            if (control != null)
+                control.OnScrollableWidthChanged((double)e.OldValue, (double)e.NewValue);
         }
 
-        private void OnScrollableWithChanged(double oldValue, double newValue)
+        private void OnScrollableWidthChanged(double oldValue, double newValue)
         {
             // When the strip shrinks, the offset is pulled back so it stays within the new range.
             if (this.HorizontalOffset > newValue)
@@ -331,9 +331,9 @@ namespace Bellarix.Silverlight.PhotoBrowser.Controls
             {
                 // Stopping a storyboard reverts the property to its pre-animation value, so the
                 // current animated offset is captured and written back to hold position.
-                var currentOffest = this.HorizontalOffset;
+                var currentOffset = this.HorizontalOffset;
                 this.lastAnimation.Stop();
-                this.HorizontalOffset = currentOffest;
+                this.HorizontalOffset = currentOffset;
             }
             this.lastAnimation = null;
         }
