@@ -5,7 +5,7 @@
 #   bash site.sh stop      stops them
 set -eu
 top=$(cd "$(dirname "$0")" && pwd)
-site="$top/002_BellarixSilverlightPhotoBrowserD/src"
+site="$top/src/Bellarix.Silverlight.PhotoBrowser.DemoSite"
 run="${PHOTOBROWSER_RUN:-/tmp/photobrowser-run}"
 PORT="${PORT:-8080}"
 FASTCGI_PORT="${FASTCGI_PORT:-9123}"
@@ -29,7 +29,7 @@ esac
 
 stop
 mkdir -p "$run"
-for project in "$top/001_BellarixSilverlightPhotoBrowser/src" "$site" "$top/stubs/sqlserver" "$top/stubs/SilverlightHost"; do
+for project in "$top/src/Bellarix.Silverlight.PhotoBrowser" "$site" "$top/stubs/sqlserver" "$top/stubs/SilverlightHost"; do
     dotnet build "$project" -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log"; exit 1; }
 done
 

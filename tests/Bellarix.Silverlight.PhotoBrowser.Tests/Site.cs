@@ -23,7 +23,7 @@ namespace Bellarix.Silverlight.PhotoBrowser.Tests
 
         public SiteFixture()
         {
-            File.Delete(Path.Combine(Root, "002_BellarixSilverlightPhotoBrowserD/src/App_Data/Database.mdf"));
+            File.Delete(Path.Combine(Root, "src/Bellarix.Silverlight.PhotoBrowser.DemoSite/App_Data/Database.mdf"));
             Run("start");
         }
 
